@@ -1,0 +1,131 @@
+[MicroFocus.COBOL.Info.SettingsAttribute(0, 10244, 0)]
+[MicroFocus.COBOL.Info.CharsetAttribute("ASCII")]
+[MicroFocus.COBOL.Info.DebugIDYFileAttribute("\"C:\\Users\\DevUser\\Documents\\Visual Studio 2012\\Projects\\COBOLProject2A\\COBOLProject2A" +
+	"\"\\.\\bin\\Debug\\COBOLProject2A.PROJECT2A.idy")]
+[MicroFocus.COBOL.Info.CallableAttribute()]
+public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
+{
+	ushort totalScore;
+	ushort averageScore;
+	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+	private MicroFocus.COBOL.Program.ObjectControl _MF_control;
+	private MicroFocus.COBOL.Program.IObjectControl _MF_CIPTR_1;
+	private MicroFocus.COBOL.Program.IObjectControl _MF_CIPTR_2;
+	private int _MF_FIRST_TIME_1;
+	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+	private byte[] _MF_WSBLOCK;
+	private static readonly byte[] _MF_LITBLOCK;
+	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+	public virtual MicroFocus.COBOL.Program.ObjectControl _MF_CONTROL
+	{
+		get
+		{
+			return _MF_control;
+		}
+		set
+		{
+			_MF_control = value;
+		}
+	}
+	
+	private void CallStudentFileHandler(int _MF_FHPARAM)
+	{
+		global::MicroFocus.COBOL.Program.IObjectControl loaded = _MF_CIPTR_1;
+		if (loaded == null)
+		{
+			_MF_CIPTR_1 = global::MicroFocus.COBOL.Program.Control.Load(typeof(global::MicroFocus.COBOL.FileHandler.MFFH).TypeHandle, this);
+			loaded = _MF_CIPTR_1;
+		}
+		global::MicroFocus.COBOL.FileHandler.MFFH fileHandler = (global::MicroFocus.COBOL.FileHandler.MFFH)loaded;
+		_MF_WSBLOCK[512 + 68] = 250;
+		_MF_WSBLOCK[512 + 69] = (byte)(_MF_FHPARAM);
+		fileHandler.EXTFH(new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 512 + 68, 2), new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 512, 216));
+	}
+	
+	private void CallOutputFileHandler(int _MF_FHPARAM)
+	{
+		global::MicroFocus.COBOL.Program.IObjectControl loaded = _MF_CIPTR_2;
+		if (loaded == null)
+		{
+			_MF_CIPTR_2 = global::MicroFocus.COBOL.Program.Control.Load(typeof(global::MicroFocus.COBOL.FileHandler.MFFH).TypeHandle, this);
+			loaded = _MF_CIPTR_2;
+		}
+		global::MicroFocus.COBOL.FileHandler.MFFH fileHandler = (global::MicroFocus.COBOL.FileHandler.MFFH)loaded;
+		_MF_WSBLOCK[728 + 68] = 250;
+		_MF_WSBLOCK[728 + 69] = (byte)(_MF_FHPARAM);
+		fileHandler.EXTFH(new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 728 + 68, 2), new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 728, 216));
+	}
+	
+	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-CLOSE-STUDENT-FILE")]
+	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
+	private void _MF_PERFORM_58_11()
+	{
+		byte[] storage = _MF_WSBLOCK;
+		CallStudentFileHandler(128);
+		if (50 < storage[512]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 512);
+		CallOutputFileHandler(128);
+		if (50 < storage[728]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 728);
+	}
+	
+	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-CALCULATE-AVERAGE")]
+	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
+	private void _MF_PERFORM_58_7()
+	{
+		byte[] storage = _MF_WSBLOCK;
+		totalScore = (ushort)(((global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 227, 3) + global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 237, 3) + global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 247, 3) + global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 257, 3)) % 1000));
+		averageScore = (ushort)(((uint)(totalScore * 10)/4u+5u)/10u%1000);
+	}
+	
+	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-DETERMINE-GRADE")]
+	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
+	private void _MF_PERFORM_58_8()
+	{
+		byte[] storage = _MF_WSBLOCK;
+		if (averageScore >= 85 &&averageScore <= 100)
+			storage[441] = (byte)(65);
+		if (averageScore >= 75 &&averageScore <= 84)
+			storage[441] = (byte)(66);
+		if (averageScore >= 65 &&averageScore <= 74)
+			storage[441] = (byte)(67);
+		if (averageScore >= 50 &&averageScore <= 64)
+			storage[441] = (byte)(68);
+		if (averageScore < 50)
+			storage[441] = (byte)(70);
+	}
+	
+	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-READ-STUDENT-RECORD")]
+	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
+	private void _MF_PERFORM_58_4()
+	{
+		byte[] storage = _MF_WSBLOCK;
+		CallStudentFileHandler(245);
+		if (50 < storage[512]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 512);
+		if (49 >= storage[512])
+		if (49 == storage[512])
+		{
+			storage[440] = (byte)(89);
+			global::MicroFocus.COBOL.Program.Display.Store32bitUU((uint)((global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 414, 3) + 1)), storage, 414, 3);
+		}
+		else
+		{
+			global::MicroFocus.COBOL.Program.Display.Store32bitUU((uint)((global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 414, 3) + 1)), storage, 414, 3);
+		}
+	}
+	
+	public void _MF_CANCEL()
+	{
+		if (_MF_FIRST_TIME_1 != 0)
+		{
+			if (128 > _MF_WSBLOCK[512 + 7]) CallStudentFileHandler(128);
+			if (128 > _MF_WSBLOCK[728 + 7]) CallOutputFileHandler(128);
+			_MF_FIRST_TIME_1 = 0;
+		}
+	}
+	
+	[System.Diagnostics.DebuggerHidden]
+	public PROJECT2A()
+	{
+		_MF_FIRST_TIME_1 = 0;
+		_MF_WSBLOCK = new byte[944];
+	}
+}
