@@ -112,6 +112,49 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 		}
 	}
 	
+	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("100-MAIN-MODULE")]
+	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
+	public void _MF_MAIN()
+	{
+		byte[] storage = _MF_WSBLOCK;
+		if (_MF_FIRST_TIME_1 == 0)
+		{
+			global::System.Array.Fill(storage, (byte)(32), 200, 242);
+			SetUpFileControl(512, 200, 60, "STUDENT.DAT");
+			SetUpFileControl(728, 300, 30, "OUTPUT.DAT");
+			_MF_FIRST_TIME_1 = 1;
+		}
+		CallStudentFileHandler(0);
+		if (50 < storage[512]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 512);
+		CallOutputFileHandler(1);
+		if (50 < storage[728]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 728);
+		storage[440] = (byte)(78);
+		_MF_PERFORM_58_4();
+		while (storage[440] != 89)
+		{
+			_MF_PERFORM_58_7();
+			_MF_PERFORM_58_8();
+			global::System.Buffer.BlockCopy(storage, 200, storage, 300, 20);
+			global::MicroFocus.COBOL.Program.Display.Store32bitUU(totalScore, storage, 321, 3);
+			global::MicroFocus.COBOL.Program.Display.Store32bitUU(averageScore, storage, 325, 3);
+			storage[329] = storage[441];
+			CallOutputFileHandler(243);
+			if (50 < storage[728]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 728);
+			_MF_PERFORM_58_4();
+		}
+		_MF_PERFORM_58_11();
+	}
+	
+	private void SetUpFileControl(int fcd, int record, int length, string name)
+	{
+		byte[] storage = _MF_WSBLOCK;
+		storage[fcd + 7] = 128;
+		storage[fcd + 8] = (byte)(record >> 8);
+		storage[fcd + 9] = (byte)(record);
+		storage[fcd + 11] = (byte)(length);
+		global::System.Text.Encoding.ASCII.GetBytes(name.PadRight(40)).CopyTo(storage, fcd + 20);
+	}
+	
 	public void _MF_CANCEL()
 	{
 		if (_MF_FIRST_TIME_1 != 0)
@@ -127,5 +170,19 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 	{
 		_MF_FIRST_TIME_1 = 0;
 		_MF_WSBLOCK = new byte[944];
+	}
+
+	
+	public static void Main()
+	{
+		PROJECT2A program = new PROJECT2A();
+		try
+		{
+			program._MF_MAIN();
+		}
+		finally
+		{
+			program._MF_CANCEL();
+		}
 	}
 }
