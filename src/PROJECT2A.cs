@@ -171,7 +171,6 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 		_MF_FIRST_TIME_1 = 0;
 		_MF_WSBLOCK = new byte[944];
 	}
-
 	
 	public static void Main()
 	{
