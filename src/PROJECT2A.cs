@@ -58,7 +58,7 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 	
 	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-CLOSE-STUDENT-FILE")]
 	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
-	private void _MF_PERFORM_58_11()
+	private void CloseStudentFile()
 	{
 		byte[] storage = _MF_WSBLOCK;
 		CallStudentFileHandler(128);
@@ -69,7 +69,7 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 	
 	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-CALCULATE-AVERAGE")]
 	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
-	private void _MF_PERFORM_58_7()
+	private void CalculateAverage()
 	{
 		byte[] storage = _MF_WSBLOCK;
 		totalScore = (ushort)(((global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 227, 3) + global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 237, 3) + global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 247, 3) + global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 257, 3)) % 1000));
@@ -78,7 +78,7 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 	
 	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-DETERMINE-GRADE")]
 	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
-	private void _MF_PERFORM_58_8()
+	private void DetermineGrade()
 	{
 		byte[] storage = _MF_WSBLOCK;
 		if (averageScore >= 85 &&averageScore <= 100)
@@ -95,7 +95,7 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 	
 	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-READ-STUDENT-RECORD")]
 	[MicroFocus.COBOL.Info.DebugNameIDAttribute("0000003A")]
-	private void _MF_PERFORM_58_4()
+	private void ReadStudentRecord()
 	{
 		byte[] storage = _MF_WSBLOCK;
 		CallStudentFileHandler(245);
@@ -129,20 +129,20 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 		CallOutputFileHandler(1);
 		if (50 < storage[728]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 728);
 		storage[440] = (byte)(78);
-		_MF_PERFORM_58_4();
+		ReadStudentRecord();
 		while (storage[440] != 89)
 		{
-			_MF_PERFORM_58_7();
-			_MF_PERFORM_58_8();
+			CalculateAverage();
+			DetermineGrade();
 			global::System.Buffer.BlockCopy(storage, 200, storage, 300, 20);
 			global::MicroFocus.COBOL.Program.Display.Store32bitUU(totalScore, storage, 321, 3);
 			global::MicroFocus.COBOL.Program.Display.Store32bitUU(averageScore, storage, 325, 3);
 			storage[329] = storage[441];
 			CallOutputFileHandler(243);
 			if (50 < storage[728]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 728);
-			_MF_PERFORM_58_4();
+			ReadStudentRecord();
 		}
-		_MF_PERFORM_58_11();
+		CloseStudentFile();
 	}
 	
 	private void SetUpFileControl(int fcd, int record, int length, string name)
