@@ -9,8 +9,8 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 	ushort averageScore;
 	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
 	private MicroFocus.COBOL.Program.ObjectControl _MF_control;
-	private MicroFocus.COBOL.Program.IObjectControl _MF_CIPTR_1;
-	private MicroFocus.COBOL.Program.IObjectControl _MF_CIPTR_2;
+	private MicroFocus.COBOL.Program.IObjectControl studentFileHandler;
+	private MicroFocus.COBOL.Program.IObjectControl outputFileHandler;
 	private int _MF_FIRST_TIME_1;
 	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
 	private byte[] _MF_WSBLOCK;
@@ -28,31 +28,31 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 		}
 	}
 	
-	private void CallStudentFileHandler(int _MF_FHPARAM)
+	private void CallStudentFileHandler(int opcode)
 	{
-		global::MicroFocus.COBOL.Program.IObjectControl loaded = _MF_CIPTR_1;
+		global::MicroFocus.COBOL.Program.IObjectControl loaded = studentFileHandler;
 		if (loaded == null)
 		{
-			_MF_CIPTR_1 = global::MicroFocus.COBOL.Program.Control.Load(typeof(global::MicroFocus.COBOL.FileHandler.MFFH).TypeHandle, this);
-			loaded = _MF_CIPTR_1;
+			studentFileHandler = global::MicroFocus.COBOL.Program.Control.Load(typeof(global::MicroFocus.COBOL.FileHandler.MFFH).TypeHandle, this);
+			loaded = studentFileHandler;
 		}
 		global::MicroFocus.COBOL.FileHandler.MFFH fileHandler = (global::MicroFocus.COBOL.FileHandler.MFFH)loaded;
 		_MF_WSBLOCK[512 + 68] = 250;
-		_MF_WSBLOCK[512 + 69] = (byte)(_MF_FHPARAM);
+		_MF_WSBLOCK[512 + 69] = (byte)opcode;
 		fileHandler.EXTFH(new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 512 + 68, 2), new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 512, 216));
 	}
 	
-	private void CallOutputFileHandler(int _MF_FHPARAM)
+	private void CallOutputFileHandler(int opcode)
 	{
-		global::MicroFocus.COBOL.Program.IObjectControl loaded = _MF_CIPTR_2;
+		global::MicroFocus.COBOL.Program.IObjectControl loaded = outputFileHandler;
 		if (loaded == null)
 		{
-			_MF_CIPTR_2 = global::MicroFocus.COBOL.Program.Control.Load(typeof(global::MicroFocus.COBOL.FileHandler.MFFH).TypeHandle, this);
-			loaded = _MF_CIPTR_2;
+			outputFileHandler = global::MicroFocus.COBOL.Program.Control.Load(typeof(global::MicroFocus.COBOL.FileHandler.MFFH).TypeHandle, this);
+			loaded = outputFileHandler;
 		}
 		global::MicroFocus.COBOL.FileHandler.MFFH fileHandler = (global::MicroFocus.COBOL.FileHandler.MFFH)loaded;
 		_MF_WSBLOCK[728 + 68] = 250;
-		_MF_WSBLOCK[728 + 69] = (byte)(_MF_FHPARAM);
+		_MF_WSBLOCK[728 + 69] = (byte)opcode;
 		fileHandler.EXTFH(new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 728 + 68, 2), new global::MicroFocus.COBOL.Program.Reference(_MF_WSBLOCK, 728, 216));
 	}
 	
