@@ -82,15 +82,15 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 	{
 		byte[] storage = _MF_WSBLOCK;
 		if (averageScore >= 85 &&averageScore <= 100)
-			storage[441] = (byte)(65);
+			storage[441] = (byte)'A';
 		if (averageScore >= 75 &&averageScore <= 84)
-			storage[441] = (byte)(66);
+			storage[441] = (byte)'B';
 		if (averageScore >= 65 &&averageScore <= 74)
-			storage[441] = (byte)(67);
+			storage[441] = (byte)'C';
 		if (averageScore >= 50 &&averageScore <= 64)
-			storage[441] = (byte)(68);
+			storage[441] = (byte)'D';
 		if (averageScore < 50)
-			storage[441] = (byte)(70);
+			storage[441] = (byte)'F';
 	}
 	
 	[MicroFocus.COBOL.Info.DebugProcedureNameAttribute("700-READ-STUDENT-RECORD")]
@@ -103,7 +103,7 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 		if (49 >= storage[512])
 		if (49 == storage[512])
 		{
-			storage[440] = (byte)(89);
+			storage[440] = (byte)'Y';
 			global::MicroFocus.COBOL.Program.Display.Store32bitUU((uint)((global::MicroFocus.COBOL.Program.Display.Load32bitU(storage, 414, 3) + 1)), storage, 414, 3);
 		}
 		else
@@ -119,7 +119,7 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 		byte[] storage = _MF_WSBLOCK;
 		if (_MF_FIRST_TIME_1 == 0)
 		{
-			global::System.Array.Fill(storage, (byte)(32), 200, 242);
+			global::System.Array.Fill(storage, (byte)' ', 200, 242);
 			SetUpFileControl(512, 200, 60, "STUDENT.DAT");
 			SetUpFileControl(728, 300, 30, "OUTPUT.DAT");
 			_MF_FIRST_TIME_1 = 1;
@@ -128,9 +128,9 @@ public class PROJECT2A : MicroFocus.COBOL.Program.IObjectControl
 		if (50 < storage[512]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 512);
 		CallOutputFileHandler(1);
 		if (50 < storage[728]) throw new global::MicroFocus.COBOL.Program.COBOLFileHandlingException(storage, 728);
-		storage[440] = (byte)(78);
+		storage[440] = (byte)'N';
 		ReadStudentRecord();
-		while (storage[440] != 89)
+		while (storage[440] != 'Y')
 		{
 			CalculateAverage();
 			DetermineGrade();
